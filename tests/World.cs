@@ -41,5 +41,15 @@ public abstract class WorldTest : IDisposable
         return g.GetComponent<T>() ?? g.AddComponent<T>();
     }
 
+    /// <summary>A sound effect asset with one clip of a second, played at the given volume.</summary>
+    protected static SoundEffect Sound(float volume = 1)
+    {
+        var sound = ScriptableObject.CreateInstance<SoundEffect>();
+        sound.name = "Sound";
+        Host.Set(sound, "audioClips", new[] { AudioClip.Create("Clip", 44100, 1, 44100, false) });
+        Host.Set(sound, "minVolume", volume);
+        return Host.Set(sound, "maxVolume", volume);
+    }
+
     public void Dispose() => Directory.Delete(dataPath, true);
 }

@@ -125,7 +125,6 @@ namespace UnityEngine
     {
         public int width { get; set; }
         public int height { get; set; }
-        public override string ToString() => width + " x " + height;
     }
 
     /// <summary>The display: its modes and current size, which the host may set.</summary>

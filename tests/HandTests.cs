@@ -106,7 +106,7 @@ public class HandTests : WorldTest
         var wall = Add<BoxCollider>("Wall");
         (wall.transform.position, wall.gameObject.layer) = (Vector3.right, 8);
         Host.Step();
-        Near(Vector3.right, hand.transform.forward);
+        Near(Vector3.right, hand.transform.rotation * Vector3.forward);
         Near(new Vector3(0.5f, 0, 0), hand.col.position);
         Assert.True(body.velocity.x < 0);
         wall.gameObject.layer = 0;

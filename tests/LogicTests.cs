@@ -60,6 +60,7 @@ public class LogicTests : LevelWorld
         StartLevel();
         Assert.False(output.Value);
         input.Value = true;
+        Host.Step();
         Assert.True(output.Value);
         gm.sceneLoader.LoadSceneByName("Area 2");
         Host.Step(3);

@@ -3,18 +3,24 @@ using Xunit;
 
 public class PlayerTests : WorldTest
 {
+    /// <summary>A player just above a floor's top, with a drag giving a top speed of 2 and the ground on layer 0.</summary>
+    static T Runner<T>(object forceMode) where T : Component
+    {
+        var player = Add<T>();
+        player.transform.position = new Vector3(0, 0.05f, 0);
+        Host.Set(player, "forceMode", forceMode);
+        Host.Set(player, "speedChangeForce", 0.5f);
+        return Host.Set(player, "circleCastLayerMask", (LayerMask)1);
+    }
+
     [Fact]
     public void Player3DRunsToTopSpeedJumpsOffGroundOncePerCooldownAndThuds()
     {
         var floor = Add<BoxCollider>("Floor");
         floor.transform.position = new Vector3(0, -1, 0);
         floor.size = new Vector3(10, 1, 10);
-        var player = Add<Player3D>();
-        player.transform.position = new Vector3(0, 0.05f, 0);
+        var player = Runner<Player3D>(ForceMode.VelocityChange);
         var rb = player.GetComponent<Rigidbody>();
-        Host.Set(player, "forceMode", ForceMode.VelocityChange);
-        Host.Set(player, "speedChangeForce", 0.5f);
-        Host.Set(player, "circleCastLayerMask", (LayerMask)1);
         Input.SetAxis("Horizontal", 0.3f);
         Host.Step(20);
         Assert.Equal(2, rb.velocity.x, 3);
@@ -49,12 +55,8 @@ public class PlayerTests : WorldTest
         var floor = Add<BoxCollider2D>("Floor");
         floor.transform.position = new Vector3(0, -1, 0);
         floor.size = new Vector2(10, 1);
-        var player = Add<Player>();
-        player.transform.position = new Vector3(0, 0.05f, 0);
+        var player = Runner<Player>(ForceMode2D.Impulse);
         var rb = player.GetComponent<Rigidbody2D>();
-        Host.Set(player, "forceMode", ForceMode2D.Impulse);
-        Host.Set(player, "speedChangeForce", 0.5f);
-        Host.Set(player, "circleCastLayerMask", (LayerMask)1);
         var better = player.gameObject.AddComponent<BetterJumpRB>();
         better.lowJumpMultiplier = 0.5f;
         Input.SetAxis("Horizontal", -1);

@@ -118,13 +118,13 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>After a fixed step each body that is not kinematic moves by its velocity.</summary>
-        internal static void Move(GameObject g)
+        /// <summary>After a fixed step each active body that is not kinematic moves by its velocity.</summary>
+        internal static void Move()
         {
-            var body = g.GetComponent<Rigidbody>();
-            if (body != null && !body.isKinematic) g.transform.position += body.velocity * Time.fixedDeltaTime;
-            var body2D = g.GetComponent<Rigidbody2D>();
-            if (body2D != null) g.transform.position += (Vector3)(body2D.velocity * Time.fixedDeltaTime);
+            foreach (var body in Object.FindObjectsOfType<Rigidbody>().Where(b => !b.isKinematic))
+                body.transform.position += body.velocity * Time.fixedDeltaTime;
+            foreach (var body in Object.FindObjectsOfType<Rigidbody2D>())
+                body.transform.position += (Vector3)(body.velocity * Time.fixedDeltaTime);
         }
     }
 

@@ -56,7 +56,7 @@ public class ArmPositioner : MonoBehaviour
             elbowrb.AddForce(Vector3.forward);
         }
 
-        if (frontArm && linerb.position.z > -.2f)
+        if (frontArm && elbowrb.position.z > -.2f)
         {
             elbowrb.MovePosition(new Vector3(elbowrb.position.x, elbowrb.position.y, -.2f));
             elbowrb.velocity = new Vector3(elbowrb.velocity.x, elbowrb.velocity.y, -.2f);

@@ -20,9 +20,9 @@ public class NPC : MonoBehaviour
             // The offset toward the player is capped at distanceClamp, added to the face's current
             // offset, and the sum is capped at distanceMultiplier.
             Vector3 pos = Vector3.ClampMagnitude(Vector3.ClampMagnitude(player.position - transform.position, distanceClamp) + face.localPosition, distanceMultiplier);
-			// Depth is kept from this object so the face never moves toward or away from the
+			// Depth is kept from the face so it never moves toward or away from the
 			// camera.
-			pos.z = transform.localPosition.z;
+			pos.z = face.localPosition.z;
             face.localPosition = pos;
         }
         else

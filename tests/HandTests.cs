@@ -92,6 +92,9 @@ public class HandTests : WorldTest
         arms[1].enabled = arms[2].enabled = false;
         Host.Step();
         Assert.Equal(third.transform.position + arm.hand.transform.position.z * Vector3.forward, arm.line.GetPosition(2));
+        (arm.frontArm, arm.hand.transform.position, arm.elbow.transform.position) = (true, new Vector3(0, 1, -0.5f), new Vector3(0, 0, 0.3f));
+        Host.Step();
+        Assert.True(arm.elbowrb.position.z <= -0.2f);
     }
 
     [Fact]
@@ -128,6 +131,7 @@ public class HandTests : WorldTest
         (face.distanceClamp, face.distanceMultiplier) = (0.5f, 0.3f);
         var npc = Add<NPC>();
         npc.face = Add<Transform>("NPC Face", npc);
+        npc.transform.position = new Vector3(0, 0, 0.3f);
         Host.Step();
         Near(new Vector3(0.2121f, 0, -0.5f), face.face.localPosition);
         Add<Player3D>().transform.position = new Vector3(-5, 0, 0);

@@ -56,9 +56,7 @@ public class ChangeRoomMaster : MonoBehaviour
             GeneralSave.UnlockCharacter(pLibrary.prefabs[0].name);
         }
 
-        // Shows the saved character's name, while the model below is instantiated from
-        // viewPrefabID.
-        nameText.text = pLibrary.prefabs[GeneralSave.playerPrefabID].name;
+        nameText.text = pLibrary.prefabs[viewPrefabID].name;
 
         playerInstance = Instantiate(PlayerPrefab, Vector3.zero, Quaternion.identity);
 

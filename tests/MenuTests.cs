@@ -96,16 +96,18 @@ public class MenuTests : WorldTest
         var library = ScriptableObject.CreateInstance<PlayerLibrary>();
         library.prefabs = new[] { "A 'Normal' Person", "Bob", "Cat" }.Select(n => new PlayerPrefabEntry { name = n, prefab = Host.Prefab(n) }).ToArray();
         GeneralSave.UnlockCharacter("Cat");
+        GeneralSave.playerPrefabID = 2;
         var room = Add<ChangeRoomMaster>();
         room.pLibrary = library;
-        var (locked, checkmark, use) = (new GameObject("Locked"), new GameObject("Check"), new GameObject("Use"));
+        var (locked, checkmark, use, nameText) = (new GameObject("Locked"), new GameObject("Check"), new GameObject("Use"), Add<TextMeshPro>());
         var loader = Add<SceneLoader>();
         loader.savedSceneName = "Menu";
-        foreach (var (field, value) in new (string, object)[] { ("nameText", Add<TextMeshPro>()), ("lockedText", locked), ("checkmark", checkmark), ("useButton", use), ("sl", loader) })
+        foreach (var (field, value) in new (string, object)[] { ("nameText", nameText), ("lockedText", locked), ("checkmark", checkmark), ("useButton", use), ("sl", loader) })
             Host.Set(room, field, value);
         int Models() => Object.FindObjectsOfType<Transform>().Count(t => t.name.EndsWith("(Clone)"));
         Host.Step();
-        Assert.Equal(1, Models());
+        Assert.Equal((1, "A 'Normal' Person", false), (Models(), nameText.text, checkmark.activeSelf));
+        room.UseButton();
         Assert.True(checkmark.activeSelf);
 
         room.PreviousPrefab();

@@ -37,9 +37,8 @@ public class Checkpoint : MonoBehaviour
             {
                 active = this;
                 activated = true;
-                // Notifies components on this object and its children only, not other checkpoints,
-                // so the previous one keeps its ON visuals.
-                BroadcastMessage("CheckpointChange");
+                // Notifies every checkpoint, so the previous one turns its ON visuals off.
+                foreach (var checkpoint in FindObjectsOfType<Checkpoint>()) checkpoint.CheckpointChange();
             }
         }
     }

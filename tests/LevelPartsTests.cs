@@ -21,6 +21,8 @@ public class LevelPartsTests : LevelWorld
         Assert.True(anim.IsPlaying("Door Close"));
         checkpoint.Open();
         Assert.True(anim.IsPlaying("Door Open"));
+        Enter(MakeCheckpoint(2), Player);
+        Assert.Equal((true, false, false, false), (anim.IsPlaying("Checkpoint OFF"), checkpoint.activated, checkpoint.title.activeSelf, checkpoint.text.gameObject.activeSelf));
     }
 
     [Fact]

@@ -284,9 +284,8 @@ public class GameMaster : MonoBehaviour
 
     IEnumerator SpawnWaitForSecs(float seconds, GameObject ragdoll)
     {
-        // yield return does not end the coroutine, so the block below always runs.
         if (waitingForSpawn)
-            yield return false;
+            yield break;
         {
             waitingForSpawn = true;
         }

@@ -40,10 +40,11 @@ public class LevelPartsTests : LevelWorld
         player.GetComponent<Rigidbody>().velocity = Vector3.right;
         player.GetComponent<DeadRagdoll>().face.localPosition = Vector3.right;
         Enter(zone, player);
+        Enter(Add<KillZone>("Saw"), player);
         Host.Step();
         var ragdoll = Object.FindObjectOfType<DeadRagdoll>();
         Assert.True(player == null);
-        Assert.Equal(2, checkpoint.Lives);
+        Assert.Equal(1, checkpoint.Lives);
         Assert.Equal(new Vector3(1, 5, 0), ragdoll.rb.velocity);
         Assert.Equal(Vector3.right, ragdoll.face.localPosition);
         Assert.Same(ragdoll.transform, ragdoll.face.root);
@@ -53,6 +54,7 @@ public class LevelPartsTests : LevelWorld
         Assert.True(zone.active);
         Host.Step(46);
         Assert.True(ragdoll == null);
+        Assert.Single(Object.FindObjectsOfType<Player3D>());
         Assert.Equal(new Vector3(2, 3, 0), Player.transform.position);
         Assert.Same(Player.transform, cam.vcam.Follow);
     }

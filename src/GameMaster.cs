@@ -188,7 +188,7 @@ public class GameMaster : MonoBehaviour
         PauseMenu.isPaused = false;
         SceneManager.activeSceneChanged -= SceneLoad;
         instance = null;
-        Destroy(gameObject);
+        DestroyImmediate(gameObject);
     }
 
     public void GetAreaNumber(string sceneName)

@@ -45,6 +45,7 @@ public class LevelTests : LevelWorld
         Host.Step(3);
         Assert.Null(GameMaster.instance);
         Assert.True(gm == null);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]

@@ -134,7 +134,7 @@ public class EffectsTests : WorldTest
         Assert.Equal(new Vector3(0, 2, 0), pg_Enum.AxisMask(v, Axis.NegY));
         Assert.Equal(new Vector3(0, 0, 3), pg_Enum.AxisMask(v, Axis.NegZ));
         Assert.Equal(v, pg_Enum.AxisMask(v, Axis.None));
-        Assert.Equal((0.3048f, 1f), (pg_Enum.SnapUnitValue(SnapUnit.Foot), pg_Enum.SnapUnitValue((SnapUnit)99)));
+        Assert.Equal((0.3048f, 0.9144f, 1f), (pg_Enum.SnapUnitValue(SnapUnit.Foot), pg_Enum.SnapUnitValue(SnapUnit.Yard), pg_Enum.SnapUnitValue((SnapUnit)99)));
         Assert.Equal(6, v.Sum());
         var cam = Add<Camera>();
         cam.transform.position = new Vector3(0, 0, -10);

@@ -56,7 +56,7 @@ namespace ProGrids
 				case SnapUnit.Millimeter:	return 0.001f;
 				case SnapUnit.Inch:			return 0.025399987f;
 				case SnapUnit.Foot:			return .3048f;
-				case SnapUnit.Yard:			return 1.09361f;
+				case SnapUnit.Yard:			return 0.9144f;
 				case SnapUnit.Parsec:		return 5.00f;
 				default:					return 1f;
 			}

@@ -76,11 +76,6 @@ namespace UnityEngine
         internal Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public bool CompareTag(string tag) => this.tag == tag;
         public void SendMessage(string methodName, object value = null) => Host.Send(this, methodName, value);
-        public void BroadcastMessage(string methodName, object value = null)
-        {
-            SendMessage(methodName, value);
-            foreach (Transform child in transform.children.ToArray()) child.gameObject.BroadcastMessage(methodName, value);
-        }
     }
 
     public class Component : Object
@@ -101,7 +96,6 @@ namespace UnityEngine
             return default;
         }
         public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
-        public void BroadcastMessage(string methodName, object value = null) => gameObject.BroadcastMessage(methodName, value);
     }
 
     public class Behaviour : Component

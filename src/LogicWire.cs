@@ -11,9 +11,7 @@ public class LogicWire : MonoBehaviour
         set
         {
             _value = value;
-            // Throws NullReferenceException if nothing has subscribed yet, because the event is
-            // invoked without a check.
-            OnValueChange(id);
+            OnValueChange?.Invoke(id);
         }
     }
 

@@ -52,7 +52,6 @@ public class LogicTests : LevelWorld
         {
             Area(Vector3.zero);
             (input, output) = (Add<LogicWire>("In"), Add<LogicWire>("Out"));
-            output.OnValueChange += _ => { };
             var node = Add<LogicLDCValue>("Node");
             (node.inputs, node.outputs) = (new[] { input }, new[] { output });
             Host.Set(node, "dataTag", "door");

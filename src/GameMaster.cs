@@ -187,7 +187,7 @@ public class GameMaster : MonoBehaviour
         Time.timeScale = 1;
         PauseMenu.isPaused = false;
         SceneManager.activeSceneChanged -= SceneLoad;
-        instance = null;
+        if (instance == this) instance = null;
         DestroyImmediate(gameObject);
     }
 

@@ -41,9 +41,10 @@ public class LevelTests : LevelWorld
         Assert.Single(Object.FindObjectsOfType<GameMaster>());
         Assert.Equal(1, gm.currentArea);
         Assert.Equal(new Vector3(9, 1, 0), Player.transform.position);
+        Host.RegisterScene("Level Select", () => Add<GameMaster>("Menu Master").MenuMaster = true);
         gm.sceneLoader.LoadSceneByName("Level Select");
         Host.Step(3);
-        Assert.Null(GameMaster.instance);
+        Assert.True(GameMaster.instance.MenuMaster);
         Assert.True(gm == null);
         Assert.Equal(1, Time.timeScale);
     }

@@ -193,8 +193,8 @@ public class MenuHand : MonoBehaviour
             {
                 colliding = false;
             }
-            hand.position += displacement.normalized * (displacement.magnitude - sphereCastRadius);
-            Vector3 mapDisp = displacement.normalized * (displacement.magnitude - sphereCastRadius);
+            hand.position += displacement.normalized * Mathf.Max(0, displacement.magnitude - sphereCastRadius);
+            Vector3 mapDisp = displacement.normalized * Mathf.Max(0, displacement.magnitude - sphereCastRadius);
             mapDisp.z = 0;
 
             if (grabbing)
@@ -219,7 +219,7 @@ public class MenuHand : MonoBehaviour
         }
         else
         {
-            hand.position += dir.normalized * (dir.magnitude - sphereCastRadius);
+            hand.position += dir.normalized * Mathf.Max(0, dir.magnitude - sphereCastRadius);
         }
     }
 

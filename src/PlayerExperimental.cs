@@ -205,7 +205,7 @@ public class PlayerExperimental : MonoBehaviour
 			}
 
 			// Free movement stops one radius short of the full step, mirroring the cast length.
-			hand.position += deltaDistance.normalized * (deltaDistance.magnitude - sphereCastRadius);
+			hand.position += deltaDistance.normalized * Mathf.Max(0, deltaDistance.magnitude - sphereCastRadius);
 
 		}
 	}
@@ -219,7 +219,7 @@ public class PlayerExperimental : MonoBehaviour
 		if (Physics.SphereCast(hand.position - dir.normalized * rayPreDist, sphereCastRadius, dir.normalized, out hit, dir.magnitude + rayPreDist - sphereCastRadius, layerMask))
 			hand.position = hit.point + hit.normal * sphereCastRadius;
 		else
-			hand.position += dir.normalized * (dir.magnitude - sphereCastRadius);
+			hand.position += dir.normalized * Mathf.Max(0, dir.magnitude - sphereCastRadius);
 	}
 
 	private void SlapSound(float intensity)

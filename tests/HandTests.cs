@@ -44,6 +44,11 @@ public class HandTests : WorldTest
         wall.gameObject.SetActive(false);
         Host.Step(30);
         Assert.InRange(Vector3.Distance(body.hand.position, body.transform.position), 1.9f, 2f);
+        body.rb.velocity = Vector3.zero;
+        body.hand.position = Player3D.mousePos - new Vector3(0.005f, 0, 0);
+        float x = body.hand.position.x;
+        Host.Step();
+        Assert.Equal(x, body.hand.position.x, 3);
     }
 
     [Fact]
@@ -64,6 +69,12 @@ public class HandTests : WorldTest
         Assert.Equal(menuHand.hand.position, line.GetPosition(2));
         Host.Step(30);
         Assert.InRange(menuHand.hand.position.x, 1.9f, 2f);
+        Input.Release("Fire1");
+        Aim(new Vector3(1.995f, 0, 0));
+        Host.Step();
+        menuHand.hand.position = new Vector3(1.99f, 0, 0);
+        Host.Step();
+        Assert.Equal(1.99f, menuHand.hand.position.x, 3);
     }
 
     [Fact]

@@ -30,8 +30,9 @@ public class Player : MonoBehaviour
 	{
 
             // The second term is a drag on horizontal speed: at velocity.x 3 and speedChangeForce
-            // 2 it pushes back with 6, so speed settles where input force equals drag.
-            rb.AddForce(GetInput() * movementForce - rb.velocity.x * Vector2.right * speedChangeForce, forceMode);
+            // 2 it pushes back with 6, so speed settles where input force equals drag. The force is
+            // scaled by the frames per physics step, so it adds up the same at any frame rate.
+            rb.AddForce((GetInput() * movementForce - rb.velocity.x * Vector2.right * speedChangeForce) * (Time.deltaTime / Time.fixedDeltaTime), forceMode);
 
             // Grounded only when a circle cast just below the body hits a layer in
             // circleCastLayerMask, which should exclude the player's own collider.

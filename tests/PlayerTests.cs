@@ -77,5 +77,10 @@ public class PlayerTests : WorldTest
         Input.Press("Jump");
         Host.Step();
         Assert.Equal(0, rb.velocity.y);
+        Host.Set(player, "forceMode", ForceMode2D.Force);
+        rb.velocity = new Vector2(0, 0);
+        Time.fixedDeltaTime = 0.01f;
+        Host.Step();
+        Assert.Equal(-0.02f, rb.velocity.x, 4);
     }
 }

@@ -11,13 +11,13 @@ public class SoundObject : MonoBehaviour
     public void Play(SoundEffect sound)
     {
         source.clip = sound.AudioClip;
-        // The length is read before the pitch changes, so destruction uses the clip's unscaled
-        // length.
+        // Playback at a pitch lasts the clip's length divided by it, so the object lives until the
+        // sound ends.
         length = source.clip.length;
         source.volume = sound.Volume;
         source.pitch = sound.Pitch;
         Debug.Log("Playing sound effect \"" + sound.name + "\"");
         source.Play();
-        Destroy(gameObject, length);
+        Destroy(gameObject, length / Mathf.Abs(source.pitch));
     }
 }

@@ -52,7 +52,7 @@ public class EffectsTests : WorldTest
         Assert.Equal((new Vector3(1, 2, 3), 1, 0.5f, 0), (played.transform.position, played.plays, played.volume, prefab.GetComponent<AudioSource>().plays));
         Assert.InRange(played.pitch, 0.8f, 1.2f);
         Assert.Equal("Clip", played.clip.name);
-        Host.Step(49);
+        Host.Step((int)(50 / played.pitch) - 1);
         Assert.False(played == null);
         Host.Step(2);
         Assert.True(played == null);

@@ -33,7 +33,7 @@ public static class GeneralSaveManager
             // Restricts deserialisation to the listed types. Anything else in the file throws
             // SerializationException out of LoadGeneral.
             formatter.Binder = new SaveDataBinder();
-            FileStream stream = new FileStream(Application.persistentDataPath + "/" + version + "data.unrv", FileMode.Open);
+            using FileStream stream = new FileStream(Application.persistentDataPath + "/" + version + "data.unrv", FileMode.Open);
 
             GeneralSaveData data = (GeneralSaveData) formatter.Deserialize(stream);
             stream.Close();

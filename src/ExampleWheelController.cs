@@ -13,10 +13,6 @@ public class ExampleWheelController : MonoBehaviour
         internal static readonly int _MotionAmount = Shader.PropertyToID("_MotionAmount");
     }
 
-    public ExampleWheelController()
-    {
-    }
-
     private void Start()
     {
         m_Rigidbody = GetComponent<Rigidbody>();

@@ -5,6 +5,5 @@ namespace UnityEngine.PostProcessing
     /// </summary>
     public sealed class TrackballGroupAttribute : PropertyAttribute
     {
-        public TrackballGroupAttribute() {}
     }
 }

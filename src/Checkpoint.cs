@@ -50,8 +50,6 @@ public class Checkpoint : MonoBehaviour
         {
             if (active == this)
             {
-                var clip = anim.GetClip("Checkpoint ON");
-
                 anim.Play("Checkpoint ON");
 
                 title.SetActive(true);
@@ -59,8 +57,6 @@ public class Checkpoint : MonoBehaviour
             }
             else
             {
-                var clip = anim.GetClip("Checkpoint OFF");
-            
                 activated = false;
             
                 anim.Play("Checkpoint OFF");

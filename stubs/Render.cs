@@ -111,7 +111,6 @@ namespace UnityEngine
         readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
         string playing;
         public void AddClip(AnimationClip clip, string newName) => clips[newName] = clip;
-        public AnimationClip GetClip(string name) => clips.TryGetValue(name, out var clip) ? clip : null;
         public bool Play(string animation)
         {
             if (!clips.ContainsKey(animation)) return false;

@@ -197,8 +197,7 @@ public class GameMaster : MonoBehaviour
         LevelArea area = Array.Find(instance.currentLevel.areas, element => element.scene == sceneName);
         if (area != null)
         {
-            int number = Array.IndexOf(instance.currentLevel.areas, area);
-            currentArea = number;
+            currentArea = Array.IndexOf(instance.currentLevel.areas, area);
         }
         else
         {
@@ -286,9 +285,7 @@ public class GameMaster : MonoBehaviour
     {
         if (waitingForSpawn)
             yield break;
-        {
-            waitingForSpawn = true;
-        }
+        waitingForSpawn = true;
 
         // The respawn point is captured before the wait, so a checkpoint touched during the death
         // cam is ignored for this respawn.

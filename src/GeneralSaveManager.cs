@@ -36,7 +36,6 @@ public static class GeneralSaveManager
             using FileStream stream = new FileStream(Application.persistentDataPath + "/" + version + "data.unrv", FileMode.Open);
 
             GeneralSaveData data = (GeneralSaveData) formatter.Deserialize(stream);
-            stream.Close();
 
             GeneralSave.hasPlayed = data.hasPlayed;
             GeneralSave.levelsComplete = data.levelsComplete;

@@ -78,10 +78,10 @@ public class PlayerHand : MonoBehaviour
 
 			if (hit.collider.GetComponent<Rigidbody>())
 			{
-				Rigidbody point = hit.collider.GetComponent<Rigidbody>();
+				Rigidbody body = hit.collider.GetComponent<Rigidbody>();
 				// The object is pushed toward the target, harder the deeper the target lies past
 				// the hit point.
-				point.AddForceAtPosition((targetHand.position - hit.point) * objectForce, hit.point);
+				body.AddForceAtPosition((targetHand.position - hit.point) * objectForce, hit.point);
 			}
 
 			col.position = hit.point;
